@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Score display animation states.
+/// </summary>
+[Serializable]
+enum ScoreStates {
+	NORMAL,
+	GROWING,
+	SHRINKING
+}
