@@ -4,7 +4,7 @@ using System.Linq;
 
 public class AIPaddle : PaddleFollow {
 
-    public override void Start()
+    public virtual void Start()
 	{
 		GC = (GameController)GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(GameController));
 		StateTime = Time.time;
@@ -34,7 +34,7 @@ public class AIPaddle : PaddleFollow {
 	float OffenseX; // How far till we decide to stop going to the puck and reset to idle then try again. Must be less than Idle since we'll never reset to idle otherwise
 	public bool Player2 = true ;
 	
-	public override void Reset()
+	public virtual void Reset()
 	{
 		difficulty = (Difficulty)HockeyPrefs.Difficulty;
 		switch (difficulty)
@@ -149,12 +149,12 @@ public class AIPaddle : PaddleFollow {
 		{
 			// While the puck drops, velocity is zeroed and the method returns before base.Update,
 			// so the paddle holds still and LastPos is not updated.
-			if (GC.State == States.DROPPING)
+			if (GC.State == GameController.States.DROPPING)
 			{
 				GetComponent<Rigidbody2D>().velocity = Vector2.zero; // Prevent these drifting over while waiting on puck drop
 				return;
 			}
-			else if (GC.State != States.PLAYING)
+			else if (GC.State != GameController.States.PLAYING)
 			{
 				// Between rounds, head for the GameResetX line at the camera's height, mirrored in
 				// x for player 1.

@@ -1,6 +1,8 @@
 using UnityEngine;
 public partial class PuckTestController : MonoBehaviour
 {
+  public GameObject Puck;   // The puck shown and moved
+  public Vector2 Speed;     // The velocity the puck is kept at
   void Start()
   {
     Puck.GetComponent<Renderer>().enabled = true;
