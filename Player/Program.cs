@@ -47,7 +47,7 @@ public static class Program
 				Input.SetKey(key, true); Frames(1);
 				Input.SetKey(key, false); Frames(1);
 				break;
-			case "load": Engine.Load(rest); Frames(1); break;
+			case "load": Engine.Reset(); Engine.Load(rest); Frames(1); break;
 			case "screen":
 				foreach (GUICall call in GUI.Drawn) Console.WriteLine(call);
 				break;

@@ -250,17 +250,19 @@ public static class Scenes
 		mc.PortraitBG = Art("Portrait Background");
 		mc.MenuRenderer = gc.Menu;
 
-		// The colour handles lie on rows 1 to 3.
-		mc.ColorPickerObj = Make("ColorPickerObj");
-		ColorPicker picker = mc.ColorPickerObj.AddComponent<ColorPicker>();
-		picker.ColorReceiver = menu;
+		// The colour handles lie on rows 1 to 3. They are made first, so that they move before
+		// the picker reads them in a frame.
 		Draggable[] handles = new[] { "ColorHuePicker", "ColorSaturationPicker", "ColorBrightnessPicker" }.Select((name, i) =>
 		{
-			GameObject handle = Make(name, 0, rows[i].transform.position.y, mc.ColorPickerObj);
+			GameObject handle = Make(name, 0, rows[i].transform.position.y);
 			Sprite(handle, "Colour Handle");
 			Box(handle, 0.6f, 1.2f);
 			return handle.AddComponent<Draggable>();
 		}).ToArray();
+		mc.ColorPickerObj = Make("ColorPickerObj");
+		foreach (Draggable handle in handles) handle.transform.parent = mc.ColorPickerObj.transform;
+		ColorPicker picker = mc.ColorPickerObj.AddComponent<ColorPicker>();
+		picker.ColorReceiver = menu;
 		picker.HuePicker = handles[0];
 		picker.SaturationPicker = handles[1];
 		picker.BrightnessPicker = handles[2];

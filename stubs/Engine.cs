@@ -251,11 +251,11 @@ namespace UnityEngine
 		public static int height { get { return 720; } }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { Escape }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+	public enum DeviceOrientation { Unknown }
 
 	public struct Touch
 	{
@@ -375,10 +375,8 @@ namespace UnityEngine
 		private static void Set(string key, string value)
 		{
 			Values[key] = value;
-			Save();
+			File.WriteAllLines(file, Values.Select(p => p.Key + "\t" + p.Value));
 		}
-
-		private static void Save() { File.WriteAllLines(file, Values.Select(p => p.Key + "\t" + p.Value)); }
 
 		public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(Get(key), out v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
@@ -392,14 +390,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static bool HasKey(string key) { return Get(key) != null; }
-
-		public static void DeleteKey(string key)
-		{
-			Values.Remove(key);
-			Save();
-		}
-
 		public static void DeleteAll() { values = new Dictionary<string, string>(); File.Delete(file); }
 	}
 }

@@ -62,6 +62,11 @@ public abstract class Game : IDisposable
 		puck.GetComponent<Rigidbody2D>().velocity = new Vector2(vx, vy);
 	}
 
+	protected static void Near(float x, float y, Transform t)
+	{
+		Assert.True(Vector2.Distance(new Vector2(x, y), t.position) < 0.05f, t.name + " at " + t.position);
+	}
+
 	// Screen pixels of a world point, through the main camera.
 	protected static string At(float x, float y)
 	{
