@@ -52,7 +52,7 @@ public abstract class Game : IDisposable
 
 	protected static string[] Buttons() { return GUI.Drawn.Where(c => c.kind == "Button").Select(c => c.text).ToArray(); }
 
-	protected static string Screen(string kind) { return string.Join("|", GUI.Drawn.Where(c => c.kind == kind).Select(c => c.text)); }
+	protected static string Drawn(string kind) { return string.Join("|", GUI.Drawn.Where(c => c.kind == kind).Select(c => c.text)); }
 
 	// Puts the puck at x, y with a velocity, as if it had been hit there.
 	protected static void Shoot(float x, float y, float vx, float vy)

@@ -104,7 +104,7 @@ public class MatchTests : Game
 		Run("frames 15");
 		Assert.True(GUI.Drawn.First(c => c.kind == "Label").fontSize > 110);
 		Run("frames 30");
-		Assert.Equal("1|0", Screen("Label"));
+		Assert.Equal("1|0", Drawn("Label"));
 		Assert.True(goal.LightTop.enabled);
 		Run("frames 10");
 		Assert.False(goal.LightTop.enabled);
@@ -135,7 +135,7 @@ public class MatchTests : Game
 		Assert.Equal(GameController.States.GAMEOVER, Get<GameController>("GameController").State);
 		Run("click " + At(-3, -3), "frames 95");
 		Assert.Equal("1 Player", Application.loadedLevelName);
-		Assert.Equal("0|0", Screen("Label"));
+		Assert.Equal("0|0", Drawn("Label"));
 
 		Score(2, 1);
 		Score(3, -1);
@@ -153,7 +153,7 @@ public class MatchTests : Game
 		Match("1 Player");
 		Shoot(-3, 0, 5, 0);
 		Run("key Escape", "frames 30");
-		Assert.Equal("Continue|Quit|Sound: On", Screen("Button"));
+		Assert.Equal("Continue|Quit|Sound: On", Drawn("Button"));
 		Assert.Equal(0, Time.timeScale);
 		Vector3 at = GameObject.Find("Puck").transform.position;
 		Run("tap Sound", "frames 30");

@@ -35,8 +35,8 @@ public class MenuTests : Game
 		Engine.Reset();
 		Start("Menu");
 		Run("tap Options", "frames 1");
-		Assert.Equal("Difficulty: Easy|Sound: Off|Graphics|Back", Screen("Button"));
-		Assert.Contains("Win At:  9", Screen("Label"));
+		Assert.Equal("Difficulty: Easy|Sound: Off|Graphics|Back", Drawn("Button"));
+		Assert.Contains("Win At:  9", Drawn("Label"));
 		Assert.Equal(0.5f, AudioListener.volume, 2);
 	}
 
@@ -45,7 +45,7 @@ public class MenuTests : Game
 	{
 		Start("Menu");
 		Run("tap Options", "frames 1", "tap Graphics", "frames 1");
-		Assert.Equal("Theme: Random| P1 Colour:| P2 Colour:|Advanced|Back", Screen("Button"));
+		Assert.Equal("Theme: Random| P1 Colour:| P2 Colour:|Advanced|Back", Drawn("Button"));
 		Assert.Equal(2, GUI.Drawn.Count(c => c.kind == "Box"));
 		Run("tap Theme", "frames 1");
 		Assert.Equal("Neon", HockeyPrefs.Theme);
@@ -89,12 +89,12 @@ public class MenuTests : Game
 		Camera game = Get<Camera>("Game Camera");
 		float right = game.WorldToScreenPoint(new Vector3(5, 0, 0)).x;
 		Run("tap Flip", "frames 1", "tap Trail", "frames 1", "tap Spark", "frames 1");
-		Assert.Equal("Flip Screen: Yes|Trail Effects: No|Spark Effects: No|Reset Graphics|Back", Screen("Button"));
+		Assert.Equal("Flip Screen: Yes|Trail Effects: No|Spark Effects: No|Reset Graphics|Back", Drawn("Button"));
 		Assert.Equal(1280 - right, game.WorldToScreenPoint(new Vector3(5, 0, 0)).x, 2);
 		Assert.Empty(GameObject.Find("Puck").GetComponentsInChildren(typeof(TrailRenderer)));
 		Assert.Empty(GameObject.Find("Puck").GetComponentsInChildren(typeof(ParticleSystem)));
 		Run("tap Reset", "frames 1", "tap Advanced", "frames 1");
-		Assert.Equal("Flip Screen: No|Trail Effects: Yes|Spark Effects: Yes|Reset Graphics|Back", Screen("Button"));
+		Assert.Equal("Flip Screen: No|Trail Effects: Yes|Spark Effects: Yes|Reset Graphics|Back", Drawn("Button"));
 		Assert.Equal(right, game.WorldToScreenPoint(new Vector3(5, 0, 0)).x, 2);
 	}
 

@@ -45,7 +45,7 @@ public class RuleTests : Game
 		Assert.Equal(GameController.States.PAUSED, gc.State);
 		gc.StartCoroutine(gc.OnGoal(0));
 		Run("key Escape", "frames 70");
-		Assert.Equal("0|0", Screen("Label"));
+		Assert.Equal("0|0", Drawn("Label"));
 		Assert.DoesNotContain("sound Goal", Printed);
 	}
 
