@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		private static readonly List<Routine> routines = new List<Routine>();
 		private static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
+		private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static int? pendingLevel;
 
 		// The scenes in build order, each with the code that builds it.
@@ -134,10 +135,15 @@ namespace UnityEngine
 		// Calls a lifecycle or message method by name, public or not, as Unity does.
 		internal static object Call(MonoBehaviour b, string name, params object[] args)
 		{
-			MethodInfo method = null;
-			for (Type t = b.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
-				method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+			MethodInfo method;
+			var key = (b.GetType(), name, args.Length);
+			if (!methods.TryGetValue(key, out method))
+			{
+				for (Type t = b.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
+					method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+						.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+				methods[key] = method;
+			}
 			if (method == null) return null;
 			try
 			{

@@ -178,9 +178,11 @@ namespace UnityEngine
 			List<Collider2D> colliders = Colliders(false);
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			foreach (CircleCollider2D a in colliders.OfType<CircleCollider2D>().Where(c => c.GetComponent<Rigidbody2D>() != null))
+			{
+				Rigidbody2D ra = a.GetComponent<Rigidbody2D>();
 				foreach (Collider2D b in colliders)
 				{
-					Rigidbody2D ra = a.GetComponent<Rigidbody2D>(), rb = b.GetComponent<Rigidbody2D>();
+					Rigidbody2D rb = b.GetComponent<Rigidbody2D>();
 					Vector2 n, point;
 					float depth;
 					if (a == b || ignored.Contains((a, b)) || (rb != null && b is CircleCollider2D && now.Contains((b, a))) || !Overlap(a, b, out n, out point, out depth))
@@ -197,6 +199,7 @@ namespace UnityEngine
 					b.SendMessage("OnCollisionEnter2D", new Collision2D { collider = a, contacts = new[] { new ContactPoint2D { point = point, normal = -n } } });
 					a.SendMessage("OnCollisionEnter2D", new Collision2D { collider = b, contacts = new[] { new ContactPoint2D { point = point, normal = n } } });
 				}
+			}
 			touching = now;
 		}
 
