@@ -63,13 +63,14 @@ public static class Program
 		}
 	}
 
+	// Ends with one more frame with the button up, so that what the click led to is drawn.
 	static void Click(Vector2 at)
 	{
 		Input.SetPointer(at);
 		Input.SetButton(true);
 		Frames(1);
 		Input.SetButton(false);
-		Frames(1);
+		Frames(2);
 	}
 
 	// Clicks the middle of the button drawn last frame whose text starts with text.

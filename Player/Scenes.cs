@@ -136,11 +136,12 @@ public static class Scenes
 	// GameController; the paddles are the scene's own.
 	static GameController Table(Camera camera)
 	{
-		foreach (float y in new[] { 5.5f, -5.5f })
-			Box(Make("Wall", 0, y, null, "Boundary"), 22, 1, false);
-		foreach (float x in new[] { 10.5f, -10.5f })
-			foreach (float y in new[] { 3.75f, -3.75f })
-				Box(Make("End Wall", x, y, null, "Boundary"), 1, 4.5f, false);
+		// The walls are thick, so that no squeezed body is pushed out through a far side; the
+		// ends are closed behind the goals.
+		foreach (float y in new[] { 10f, -10f })
+			Box(Make("Wall", 0, y, null, "Boundary"), 40, 10, false);
+		foreach (float x in new[] { 15f, -15f })
+			Box(Make("End Wall", x, 0, null, "Boundary"), 10, 30, false);
 
 		GameController gc = Make("GameController", 0, 0, null, "GameController").AddComponent<GameController>();
 		GameObject puck = Make("Puck", 0, 0, null, "Puck");

@@ -1,6 +1,6 @@
 // Stand-in for Unity (UnityEngine): immediate-mode GUI. Nothing is drawn; each call of the
-// frame is kept (kind, text, rect, font size) for the start to print and the tests to read.
-// Buttons and sliders answer to the mouse. Written from the scripts' calls.
+// frame is kept (kind, text, rect, font size, background colour) for the start to print and the
+// tests to read. Buttons and sliders answer to the mouse. Written from the scripts' calls.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -57,8 +57,13 @@ namespace UnityEngine
 		public string kind, text;
 		public Rect rect;
 		public int fontSize;
+		// The colour of the style's background texture, where it has one.
+		public Color? colour;
 
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "{0} \"{1}\" {2} font {3}", kind, text, rect, fontSize); }
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "{0} \"{1}\" {2} font {3}", kind, text, rect, fontSize) + (colour != null ? " colour " + colour : "");
+		}
 	}
 
 	public static class GUI
@@ -77,7 +82,8 @@ namespace UnityEngine
 
 		private static void Keep(string kind, string text, Rect rect, GUIStyle style)
 		{
-			drawn.Add(new GUICall { kind = kind, text = text, rect = rect, fontSize = style == null ? 0 : style.fontSize });
+			Texture2D background = style == null ? null : style.normal.background;
+			drawn.Add(new GUICall { kind = kind, text = text, rect = rect, fontSize = style == null ? 0 : style.fontSize, colour = background == null ? (Color?)null : background.GetPixel(0, 0) });
 		}
 
 		// True in the frame in which the left button is let go inside rect.

@@ -217,6 +217,8 @@ namespace UnityEngine
 
 		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 
+		internal Color GetPixel(int x, int y) { return pixels[y * width + x]; }
+
 		public void Apply() { }
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity (UnityEngine): plain 2D physics. Bodies move by their velocity; a moving
-// body's collider that starts to overlap another gets OnCollisionEnter2D on both objects and is
-// bounced; bodies are kept out of colliders that have no body. Written from the scripts' calls.
+// body's collider that overlaps another is pushed out of it and bounced while it moves into it;
+// both objects get OnCollisionEnter2D on the first touch. Written from the scripts' calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -177,10 +177,13 @@ namespace UnityEngine
 
 			List<Collider2D> colliders = Colliders(false);
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+			// Bodies against bodies first, then against colliders without a body, so that no push
+			// between bodies leaves a body in a wall.
+			foreach (bool statics in new[] { false, true })
 			foreach (CircleCollider2D a in colliders.OfType<CircleCollider2D>().Where(c => c.GetComponent<Rigidbody2D>() != null))
 			{
 				Rigidbody2D ra = a.GetComponent<Rigidbody2D>();
-				foreach (Collider2D b in colliders)
+				foreach (Collider2D b in colliders.Where(c => (c.GetComponent<Rigidbody2D>() == null) == statics))
 				{
 					Rigidbody2D rb = b.GetComponent<Rigidbody2D>();
 					Vector2 n, point;
@@ -188,14 +191,20 @@ namespace UnityEngine
 					if (a == b || ignored.Contains((a, b)) || (rb != null && b is CircleCollider2D && now.Contains((b, a))) || !Overlap(a, b, out n, out point, out depth))
 						continue;
 					now.Add((a, b));
-					if (rb == null)
-						a.transform.position += (Vector3)(n * depth);
-					if (touching.Contains((a, b)) || touching.Contains((b, a)))
-						continue;
+					bool first = !touching.Contains((a, b)) && !touching.Contains((b, a));
+					// Overlapping colliders are pushed apart; two bodies share the push. A body that runs
+					// into a wall is put back as far from its face as it ran in, as a bounce would; one
+					// that stays pressed on it is put on the face.
 					Vector2 va = ra.velocity, vb = rb != null ? rb.velocity : Vector2.zero;
+					float ran = first ? Math.Min(depth, Math.Max(0, -Vector2.Dot(va, n)) * deltaTime) : 0;
+					a.transform.position += (Vector3)(n * (rb == null ? depth + ran : depth / 2));
+					if (rb != null)
+						b.transform.position -= (Vector3)(n * (depth / 2));
 					ra.velocity = Bounce(va, vb, n);
 					if (rb != null)
 						rb.velocity = Bounce(vb, va, -n);
+					if (!first)
+						continue;
 					b.SendMessage("OnCollisionEnter2D", new Collision2D { collider = a, contacts = new[] { new ContactPoint2D { point = point, normal = -n } } });
 					a.SendMessage("OnCollisionEnter2D", new Collision2D { collider = b, contacts = new[] { new ContactPoint2D { point = point, normal = n } } });
 				}

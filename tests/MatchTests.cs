@@ -162,7 +162,7 @@ public class MatchTests : Game
 		Run("tap Continue", "frames 30");
 		Assert.Equal(1, Time.timeScale);
 		Assert.NotEqual(at, GameObject.Find("Puck").transform.position);
-		Run("key Escape", "frames 1", "tap Quit", "frames 1");
+		Run("key Escape", "frames 1", "tap Quit");
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 

@@ -63,6 +63,16 @@ public class RuleTests : Game
 	}
 
 	[Fact]
+	public void APaddlePressingOnAPuckAtRestDrivesItAway()
+	{
+		Match("2 Player");
+		Shoot(-6, 0, 0, 0);
+		Run("frames 1", "mouse " + At(-6, 0), "down", "frames 10");
+		Transform puck = GameObject.Find("Puck").transform, paddle = GameObject.Find("P1 Paddle").transform;
+		Assert.True(puck.position.x > paddle.position.x + 1.2f, "puck at " + puck.position + ", paddle at " + paddle.position);
+	}
+
+	[Fact]
 	public void FlippedVictoryScreenMirrorsAndKeepsEachScoreOnItsSide()
 	{
 		HockeyPrefs.Flip = true;
@@ -80,7 +90,7 @@ public class RuleTests : Game
 		Assert.Equal("3", vc.P1SegmentRenderer.sprite.name);
 		Assert.Equal(new Color(1, 0, 0), vc.P1SegmentRenderer.color);
 		Vector3 rematch = GameObject.Find("Rematch").transform.position;
-		Run("click " + At(rematch.x, rematch.y), "frames 1");
+		Run("click " + At(rematch.x, rematch.y));
 		Assert.Null(GameObject.Find("Victory(Clone)"));
 		Assert.Contains("scene 2 Player", Printed.Substring(Printed.IndexOf("sound Goal")));
 	}
