@@ -70,6 +70,15 @@ public class MatchTests : Game
 		Shoot(-6, -3, 0, 0);
 		Run("frames 60");
 		Assert.Equal(8, ai.position.x, 1);
+
+		// Player 1's AI leaves a slow puck just past the centre line to player 2.
+		Match("Attract");
+		ai = GameObject.Find("P1 Paddle").transform;
+		ai.position = new Vector3(-0.5f, 0, 0);
+		GameObject.Find("P2 Paddle").transform.position = new Vector3(9, 4, 0);
+		Shoot(1, 0, 0, 0);
+		Run("frames 10");
+		Assert.True(ai.position.x < -2, "P1 at " + ai.position);
 	}
 
 	[Fact]

@@ -99,10 +99,10 @@ public class AIPaddle : PaddleFollow {
 	public virtual bool PuckIsStalled()
 	{
 		// Stalled means the puck moved less than 1 unit since last frame, is within 2 units of us,
-		// and its x is past 2 for player 2 or under 2 for player 1.
+		// and its x is past 2 for player 2 or under -2 for player 1.
 		return ((LastPos - (Vector2)Puck.transform.position).sqrMagnitude < 1 // Position doesn't change much
 			&& Vector2.Distance(Puck.transform.position, transform.position) < 2 // Puck is close to us (certain we can get to it)
-			&& ((Player2 && Puck.transform.position.x > 2) || (!Player2 && Puck.transform.position.x < 2))
+			&& ((Player2 && Puck.transform.position.x > 2) || (!Player2 && Puck.transform.position.x < -2))
 			);
 	}
 	

@@ -506,7 +506,8 @@ public class GameController : MonoBehaviour {
 		if (State == States.GAMEOVER)
 		{
 			// Hides the background menu on every frame once the match is over.
-			Menu.enabled = false;
+			if (Menu)
+				Menu.enabled = false;
 		}
 	}
 	
