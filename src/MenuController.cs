@@ -1,8 +1,5 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class MenuController : MonoBehaviour
@@ -111,9 +108,9 @@ public class MenuController : MonoBehaviour
 	public virtual Rect MakeRect(BoxCollider2D box)
 	{
 		Bounds bounds = box.bounds;
-		Vector2 vector = Camera.main.WorldToScreenPoint(new Vector2(bounds.min.x, bounds.max.y));
-		Vector2 vector2 = Camera.main.WorldToScreenPoint(new Vector2(bounds.max.x, bounds.min.y));
-		return new Rect(vector.x, (float)Screen.height - vector.y, vector2.x - vector.x, Mathf.Abs(vector2.y - vector.y));
+		Vector2 topLeft = Camera.main.WorldToScreenPoint(new Vector2(bounds.min.x, bounds.max.y));
+		Vector2 bottomRight = Camera.main.WorldToScreenPoint(new Vector2(bounds.max.x, bounds.min.y));
+		return new Rect(topLeft.x, Screen.height - topLeft.y, bottomRight.x - topLeft.x, Mathf.Abs(bottomRight.y - topLeft.y));
 	}
 
 	public virtual void Awake()
@@ -126,24 +123,22 @@ public class MenuController : MonoBehaviour
 		this.State = State;
 		// Setting the timer to minus the timeout makes it read as already expired until the next
 		// Fiddle call.
-		FiddleTimer = 0f - FiddleTimeout;
+		FiddleTimer = -FiddleTimeout;
 		LastTransition = Time.realtimeSinceStartup;
 		ribbon5.enabled = State != MenuStates.MAIN;
 		Credits.enabled = State == MenuStates.CREDITS;
 		// Options artwork stays visible across every options sub-screen, including colour picking.
 		Options.enabled = State == MenuStates.OPTIONS || State == MenuStates.GRAPHICS || State == MenuStates.GRAPHICS_ADVANCED || State == MenuStates.COLOR;
-		int i = 0;
-		Component[] componentsInChildren = ColorPickerObj.GetComponentsInChildren(typeof(Renderer));
-		for (int length = componentsInChildren.Length; i < length; i++)
+		foreach (Renderer pickerRenderer in ColorPickerObj.GetComponentsInChildren(typeof(Renderer)))
 		{
-			((Renderer)componentsInChildren[i]).enabled = State == MenuStates.COLOR;
+			pickerRenderer.enabled = State == MenuStates.COLOR;
 		}
 		switch (State)
 		{
 		case MenuStates.COLOR:
 			// Loads the saved colour of whichever player is being edited into the picker on entry,
 			// so the previous value shows first.
-			colorPicker.Color = ((!colorp2) ? HockeyPrefs.P1Color : HockeyPrefs.P2Color);
+			colorPicker.Color = colorp2 ? HockeyPrefs.P2Color : HockeyPrefs.P1Color;
 			return;
 		case MenuStates.GRAPHICS:
 			p1color = HockeyPrefs.P1Color.ToColor();
@@ -160,12 +155,12 @@ public class MenuController : MonoBehaviour
 
 	public virtual void Start()
 	{
-		string text = HockeyPrefs.Theme;
+		string savedTheme = HockeyPrefs.Theme;
 		// If no child matches the saved theme name, ThemeIndex stays at 0. When names repeat, the
 		// last match wins.
 		for (int i = 0; i < themeParent.transform.childCount; i++)
 		{
-			if (themeParent.transform.GetChild(i).name == text)
+			if (themeParent.transform.GetChild(i).name == savedTheme)
 			{
 				ThemeIndex = i;
 			}
@@ -188,7 +183,7 @@ public class MenuController : MonoBehaviour
 		color_guistyle.alignment = TextAnchor.UpperCenter;
 		graphics_guistyle = new GUIStyle(bs.button);
 		graphics_guistyle.alignment = TextAnchor.MiddleLeft;
-		colorPicker = (ColorPicker)(ColorPickerObj.GetComponent(typeof(ColorPicker)));
+		colorPicker = (ColorPicker)ColorPickerObj.GetComponent(typeof(ColorPicker));
 		textureP1Color = new Texture2D(1, 1);
 		textureP2Color = new Texture2D(1, 1);
 		Transition(MenuStates.MAIN);
@@ -216,38 +211,33 @@ public class MenuController : MonoBehaviour
 
 	public virtual void OnGUI_Options()
 	{
-		bool num = true;
 		DrawTitle("Options");
 		// Difficulty must be a valid index into difficultyText, which has four entries. It wraps
 		// using the count of the AIPaddle.Difficulty enum, so the two must stay the same length.
-		string arg = difficultyText[HockeyPrefs.Difficulty];
-		if (GUI.Button(r1, RuntimeServices.op_Addition("Difficulty: ", arg)))
+		if (GUI.Button(r1, "Difficulty: " + difficultyText[HockeyPrefs.Difficulty]))
 		{
 			HockeyPrefs.Difficulty = (HockeyPrefs.Difficulty + 1) % Enum.GetValues(typeof(AIPaddle.Difficulty)).Length;
-			int num2 = 0;
-			GameObject[] array = GameObject.FindGameObjectsWithTag("Paddle");
-			for (int length = array.Length; num2 < length; num2++)
+			foreach (GameObject paddle in GameObject.FindGameObjectsWithTag("Paddle"))
 			{
-				AIPaddle aIPaddle = (AIPaddle)array[num2].GetComponent(typeof(AIPaddle));
-				if ((UnityEngine.Object)aIPaddle != (UnityEngine.Object)null)
+				AIPaddle aiPaddle = (AIPaddle)paddle.GetComponent(typeof(AIPaddle));
+				if (aiPaddle != null)
 				{
 					// AI paddles already on screen pick up the new difficulty straight away.
-					aIPaddle.Reset();
+					aiPaddle.Reset();
 				}
 			}
 		}
 		int goalsToWin = HockeyPrefs.GoalsToWin;
 		// Single-digit scores get a leading space so the label width holds steady.
-		GUI.Label(r2_l, RuntimeServices.op_Addition(RuntimeServices.op_Addition("Win At: ", (goalsToWin < 10) ? " " : string.Empty), (object)goalsToWin));
+		GUI.Label(r2_l, "Win At: " + (goalsToWin < 10 ? " " : string.Empty) + goalsToWin);
 		// The slider gives a float between 3 and 9 and is truncated when stored, so a value like
 		// 5.7 saves as 5.
-		float num3 = GUI.HorizontalSlider(r2_r, goalsToWin, 3f, 9f);
-		if ((double)goalsToWin != (double)num3)
+		float goalsSlider = GUI.HorizontalSlider(r2_r, goalsToWin, 3f, 9f);
+		if (goalsToWin != goalsSlider)
 		{
-			HockeyPrefs.GoalsToWin = (int)num3;
+			HockeyPrefs.GoalsToWin = (int)goalsSlider;
 		}
-		bool flag = AudioListener.pause == num;
-		if (GUI.Button(r3_l, RuntimeServices.op_Addition("Sound: ", (!flag) ? "On" : "Off")))
+		if (GUI.Button(r3_l, "Sound: " + (AudioListener.pause ? "Off" : "On")))
 		{
 			// The live listener and the saved pref are each toggled on their own, so they stay
 			// matched only if they started out matched.
@@ -257,7 +247,7 @@ public class MenuController : MonoBehaviour
 		}
 		float volume = AudioListener.volume;
 		AudioListener.volume = GUI.HorizontalSlider(r3_r, AudioListener.volume, 0f, 1f);
-		if ((double)AudioListener.volume != (double)volume)
+		if (AudioListener.volume != volume)
 		{
 			HockeyPrefs.Volume = AudioListener.volume;
 			Fiddle();
@@ -291,12 +281,12 @@ public class MenuController : MonoBehaviour
 	{
 		DrawTitle("Graphics");
 		Transform child = themeParent.transform.GetChild(ThemeIndex);
-		if (GUI.Button(r1, RuntimeServices.op_Addition("Theme: ", ((UnityEngine.Object)child).name)))
+		if (GUI.Button(r1, "Theme: " + child.name))
 		{
 			// Steps through the theme children in a loop and saves the choice by name, not by
 			// index.
 			ThemeIndex = (ThemeIndex + 1) % themeParent.transform.childCount;
-			HockeyPrefs.Theme = ((UnityEngine.Object)themeParent.transform.GetChild(ThemeIndex)).name;
+			HockeyPrefs.Theme = themeParent.transform.GetChild(ThemeIndex).name;
 			GController.ApplyTheme();
 			Fiddle();
 		}
@@ -326,28 +316,27 @@ public class MenuController : MonoBehaviour
 
 	public virtual string ToggleStr(string label, bool v)
 	{
-		return RuntimeServices.op_Addition(RuntimeServices.op_Addition(label, ": "), (!v) ? "No" : "Yes");
+		return label + ": " + (v ? "Yes" : "No");
 	}
 
 	public virtual void OnGUI_GraphicsAdvanced()
 	{
-		bool num = true;
 		DrawTitle("Graphics: Advanced");
 		if (GUI.Button(r1, ToggleStr("Flip Screen", HockeyPrefs.Flip)))
 		{
-			HockeyPrefs.Flip ^= num;
+			HockeyPrefs.Flip = !HockeyPrefs.Flip;
 			GController.ApplyTheme();
 			Fiddle();
 		}
 		if (GUI.Button(r2, ToggleStr("Trail Effects", HockeyPrefs.TrailEffects)))
 		{
-			HockeyPrefs.TrailEffects ^= num;
+			HockeyPrefs.TrailEffects = !HockeyPrefs.TrailEffects;
 			GController.ApplyTheme();
 			Fiddle();
 		}
 		if (GUI.Button(r3, ToggleStr("Spark Effects", HockeyPrefs.SparkEffects)))
 		{
-			HockeyPrefs.SparkEffects ^= num;
+			HockeyPrefs.SparkEffects = !HockeyPrefs.SparkEffects;
 			GController.ApplyTheme();
 			Fiddle();
 		}
@@ -363,16 +352,11 @@ public class MenuController : MonoBehaviour
 		}
 	}
 
-	public virtual void JiggerColor(GUIStyle gs, object name)
+	public virtual void JiggerColor(GUIStyle gs, string name)
 	{
-		object obj = name;
-		if (!(name is string))
-		{
-			obj = RuntimeServices.Coerce(obj, typeof(string));
-		}
 		// Requires a scene object with exactly this name that has a Draggable component; otherwise
 		// this throws.
-		Draggable.States state = ((Draggable)GameObject.Find((string)obj).GetComponent(typeof(Draggable))).State;
+		Draggable.States state = ((Draggable)GameObject.Find(name).GetComponent(typeof(Draggable))).State;
 		switch (state)
 		{
 		case Draggable.States.HOVER:
@@ -399,7 +383,7 @@ public class MenuController : MonoBehaviour
 
 	public virtual void OnGUI_Color()
 	{
-		DrawTitle((!colorp2) ? "P1 Colour" : "P2 Colour");
+		DrawTitle(colorp2 ? "P2 Colour" : "P1 Colour");
 		JiggerColor(color_guistyle, "ColorHuePicker");
 		GUI.Button(r1, "HUE", color_guistyle);
 		JiggerColor(color_guistyle, "ColorSaturationPicker");
@@ -430,16 +414,16 @@ public class MenuController : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.skin = bs;
-		float fontSize = bs.button.fontSize;
+		int fontSize = bs.button.fontSize;
 		// Font size scales with screen width. FontSize, read from the skin in Awake, works as a
 		// divisor; for example 1000 px / 25 gives 40.
-		bs.button.fontSize = (int)((float)Screen.width / FontSize);
+		bs.button.fontSize = (int)(Screen.width / FontSize);
 		bs.label.fontSize = bs.button.fontSize;
 		bs.toggle.fontSize = bs.button.fontSize;
 		bs.GetStyle("Title").fontSize = bs.button.fontSize * 2;
 		graphics_guistyle.fontSize = bs.button.fontSize;
 		// The picker captions are drawn at 55% of the button size.
-		color_guistyle.fontSize = (int)((float)bs.button.fontSize * 0.55f);
+		color_guistyle.fontSize = (int)(bs.button.fontSize * 0.55f);
 		if (Input.GetMouseButton(0))
 		{
 			Fiddle();
@@ -462,22 +446,17 @@ public class MenuController : MonoBehaviour
 			OnGUI_Color();
 			break;
 		case MenuStates.CREDITS:
-		{
-			float num4 = Time.realtimeSinceStartup - LastTransition;
 			// Tapping to leave the credits only counts 1.5 s after they open, so the tap that
 			// opened them does not also close them.
-			bool flag = num4 > 1.5f && Input.GetMouseButtonUp(0);
-			bool flag3 = Input.GetKeyUp(KeyCode.Escape);
-			if (flag || flag3)
+			if ((Time.realtimeSinceStartup - LastTransition > 1.5f && Input.GetMouseButtonUp(0)) || Input.GetKeyUp(KeyCode.Escape))
 			{
 				Transition(MenuStates.MAIN);
 			}
 			break;
 		}
-		}
 		// Only the button size is put back. The other sizes are recalculated from it on every
 		// frame.
-		bs.button.fontSize = (int)fontSize;
+		bs.button.fontSize = fontSize;
 	}
 
 	public virtual void Fiddle()
