@@ -1,8 +1,6 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
+using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class PlayerPaddle : PaddleFollow
@@ -26,9 +24,8 @@ public class PlayerPaddle : PaddleFollow
 
 	public virtual void Start()
 	{
-		bool p = true;
-		GC = (GameController)(GameObject.FindGameObjectWithTag("GameController").GetComponent("GameController"));
-		if (P2 == p)
+		GC = (GameController)GameObject.FindGameObjectWithTag("GameController").GetComponent("GameController");
+		if (P2)
 		{
 			Input.multiTouchEnabled = true;
 		}
@@ -38,13 +35,12 @@ public class PlayerPaddle : PaddleFollow
 	/// <summary>
 	/// A finger counts as taken when any player paddle, this one included, holds that id.
 	/// </summary>
-	public virtual bool TouchRegistered(object fingerId)
+	public virtual bool TouchRegistered(int fingerId)
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Paddle");
-		for (int num = 0; num < array.Length; num++)
+		foreach (GameObject paddle in GameObject.FindGameObjectsWithTag("Paddle"))
 		{
-			PlayerPaddle playerPaddle = (PlayerPaddle)array[num].GetComponent(typeof(PlayerPaddle));
-			if ((bool)(UnityEngine.Object)playerPaddle && RuntimeServices.EqualityOperator(playerPaddle.fingerId, fingerId))
+			PlayerPaddle playerPaddle = (PlayerPaddle)paddle.GetComponent(typeof(PlayerPaddle));
+			if (playerPaddle && playerPaddle.fingerId == fingerId)
 			{
 				return true;
 			}
@@ -54,64 +50,58 @@ public class PlayerPaddle : PaddleFollow
 
 	public virtual void Update()
 	{
-		bool flag = false;
-		Touch touch = default(Touch);
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-		int num = Screen.width / 2;
-		bool flag2 = true;
+		bool ownTouchFound = false;
+		Touch ownTouch = default(Touch);
+		List<Touch> freeTouches = new List<Touch>();
+		int midX = Screen.width / 2;
+		bool noTouches = true;
 		followEnabled = false;
 		if (GC.MovementEnabled())
 		{
-			int num2 = 0;
-			Touch[] touches = Input.touches;
-			int num3 = touches.Length;
-			Touch touch2 = default(Touch);
-			while (num2 < num3)
+			foreach (Touch touch in Input.touches)
 			{
 				// The mouse is used as a fallback only on frames with no touches at all.
-				flag2 = false;
-				if (touches[num2].phase != TouchPhase.Ended && touches[num2].phase != TouchPhase.Canceled)
+				noTouches = false;
+				if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 				{
-					if (touches[num2].fingerId == fingerId)
+					if (touch.fingerId == fingerId)
 					{
-						touch = touches[num2];
-						flag = true;
+						ownTouch = touch;
+						ownTouchFound = true;
 					}
-					else if (!TouchRegistered(touches[num2].fingerId))
+					else if (!TouchRegistered(touch.fingerId))
 					{
-						float x = touches[num2].position.x;
+						float x = touch.position.x;
 						// Each player gets half of the screen by x, and flipping swaps the halves.
 						// A newly claimed finger is only chosen from the player's own half.
-						if ((!Flipped && ((P2 && x > (float)num) || (!P2 && x < (float)num))) || (Flipped && ((P2 && x < (float)num) || (!P2 && x > (float)num))))
+						if ((!Flipped && ((P2 && x > midX) || (!P2 && x < midX))) || (Flipped && ((P2 && x < midX) || (!P2 && x > midX))))
 						{
-							array.Add(touches[num2]);
+							freeTouches.Add(touch);
 						}
 					}
 				}
-				num2++;
 			}
 			Vector2 position = default(Vector2);
-			if (flag)
+			if (ownTouchFound)
 			{
 				followEnabled = true;
-				position = touch.position;
+				position = ownTouch.position;
 			}
-			else if (array.length > 0)
+			else if (freeTouches.Count > 0)
 			{
 				// The first unclaimed finger on this side is locked to the paddle and keeps
 				// control even if it later crosses the midline.
-				touch2 = (Touch)array[0];
+				Touch newTouch = freeTouches[0];
 				followEnabled = true;
-				position = touch2.position;
-				fingerId = touch2.fingerId;
+				position = newTouch.position;
+				fingerId = newTouch.fingerId;
 				lockTime = Time.time;
 			}
 			else
 			{
 				// Without a flip, the mouse controls P1 on the left half and P2 on the right. The
 				// flip is ignored for the mouse.
-				bool flag3 = flag2 && Input.GetMouseButton(0) && P2 != Input.mousePosition.x < (float)num;
-				if (flag3)
+				if (noTouches && Input.GetMouseButton(0) && P2 != Input.mousePosition.x < midX)
 				{
 					followEnabled = true;
 					position = Input.mousePosition;
@@ -126,8 +116,8 @@ public class PlayerPaddle : PaddleFollow
 			}
 			if (followEnabled)
 			{
-				Vector2 vector = Camera.main.ScreenToWorldPoint(position);
-				targetDirection = vector - (Vector2)transform.position;
+				Vector2 target = Camera.main.ScreenToWorldPoint(position);
+				targetDirection = target - (Vector2)transform.position;
 			}
 			// Movement only updates while play allows it; when it doesn't, the paddle's velocity
 			// is left as it was.
