@@ -1,7 +1,5 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class PuckParticleController : MonoBehaviour

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 /// <summary>
 /// Holds the current theme globally. It stays null until SetTheme has been called.
