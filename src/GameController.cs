@@ -687,10 +687,8 @@ public class GameController : MonoBehaviour {
 
 	public void OnGUI()
 	{
-		bool enable = true;
-		
 		// Set Button Size
-		float origSize = this.bs.button.fontSize;
+		int origSize = this.bs.button.fontSize;
 		// The button font scales with screen width, divided by the size set in the skin, and is
 		// restored at the end of OnGUI so the skin value is not compounded across frames.
 		this.bs.button.fontSize = Screen.width / FontSize;
@@ -707,7 +705,7 @@ public class GameController : MonoBehaviour {
 			if (GUI.Button(PauseContinueRect, "Continue")) UnPause();
 			if (GUI.Button(PauseQuitRect, "Quit")) OnQuit();
 			// on is true when audio is paused, so the label reads "Sound: Off" while muted.
-			bool on = (AudioListener.pause == enable);
+			bool on = AudioListener.pause;
 			if (GUI.Button(PauseAudioRect, "Sound: " + (on ? "Off" : "On")))
 			{
 				AudioListener.pause = !AudioListener.pause;
@@ -776,7 +774,7 @@ public class GameController : MonoBehaviour {
 		}
 		
 		// Reset Button Size
-		this.bs.button.fontSize = (int)origSize;
+		this.bs.button.fontSize = origSize;
 	}
 	
 }

@@ -56,10 +56,10 @@ public class Goal : MonoBehaviour
 		// switch off; at 300 degrees per second that is about 300 degrees of turn.
 		if (State == "Goal")
 		{
-			float num = Time.deltaTime * ScoreRotateSpeed;
-			LightTop.transform.Rotate(0f, 0f, 0f - num);
-			LightBottom.transform.Rotate(0f, 0f, num);
-			if (!(Time.time - StateTime <= GoalLightTime))
+			float turn = Time.deltaTime * ScoreRotateSpeed;
+			LightTop.transform.Rotate(0f, 0f, -turn);
+			LightBottom.transform.Rotate(0f, 0f, turn);
+			if (Time.time - StateTime > GoalLightTime)
 			{
 				State = "Waiting";
 				LightTop.enabled = false;

@@ -17,12 +17,12 @@ public class PuckParticleController : MonoBehaviour
 			Debug.DrawLine(contactPoint2D.point, contactPoint2D.point + contactPoint2D.normal, Color.green, 2f, false);
 		}
 		// With emission off in the theme, no sparks are shown. The debug line above still draws.
-		if (_particleSystem == (UnityEngine.Object)null || !_particleSystem.enableEmission)
+		if (_particleSystem == null || !_particleSystem.enableEmission)
 		{
 			return;
 		}
 		// Paddle hits tagged PPaddle give no sparks.
-		if (!(collision.collider.tag == "PPaddle"))
+		if (collision.collider.tag != "PPaddle")
 		{
 			contactPoint2D = collision.contacts[0];
 			_particleSystem.transform.position = contactPoint2D.point;

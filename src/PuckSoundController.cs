@@ -10,19 +10,15 @@ public class PuckSoundController : MonoBehaviour
 
 	private float LastPlay;
 
-	public PuckSoundController()
-	{
-	}
-
 	public virtual void OnCollisionEnter2D(Collision2D collision)
 	{
 		// Sounds are limited to one per 0.1 s so a burst of contacts doesn't stack them.
-		if (!(Time.time - LastPlay < 0.1f))
+		if (Time.time - LastPlay >= 0.1f)
 		{
-			float num = Mathf.Abs(Vector2.Dot(collision.contacts[0].normal, GetComponent<Rigidbody2D>().velocity));
+			float impact = Mathf.Abs(Vector2.Dot(collision.contacts[0].normal, GetComponent<Rigidbody2D>().velocity));
 			// Volume follows impact speed along the normal. An impact of 4 plays at 0.5, anything
 			// from 8 upward plays at full volume, and the floor is 0.05.
-			float volume = Mathf.Clamp(num / 8f, 0.05f, 1f);
+			float volume = Mathf.Clamp(impact / 8f, 0.05f, 1f);
 			LastPlay = Time.time;
 			if (collision.collider.CompareTag("Boundary"))
 			{

@@ -26,9 +26,9 @@ public class SimpleBackController : MonoBehaviour
 	public virtual Rect MakeRect(BoxCollider2D box)
 	{
 		Bounds bounds = box.bounds;
-		Vector2 vector = Camera.main.WorldToScreenPoint(new Vector2(bounds.min.x, bounds.max.y));
-		Vector2 vector2 = Camera.main.WorldToScreenPoint(new Vector2(bounds.max.x, bounds.min.y));
-		return new Rect(vector.x, (float)Screen.height - vector.y, vector2.x - vector.x, Mathf.Abs(vector2.y - vector.y));
+		Vector2 topLeft = Camera.main.WorldToScreenPoint(new Vector2(bounds.min.x, bounds.max.y));
+		Vector2 bottomRight = Camera.main.WorldToScreenPoint(new Vector2(bounds.max.x, bounds.min.y));
+		return new Rect(topLeft.x, Screen.height - topLeft.y, bottomRight.x - topLeft.x, Mathf.Abs(bottomRight.y - topLeft.y));
 	}
 
 	public virtual void Awake()

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class TapToBackController : MonoBehaviour
 {
-	public TapToBackController()
-	{
-	}
-
 	public virtual void Update()
 	{
 		// Any click, tap release or Escape returns to the menu scene.

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class Utils : MonoBehaviour
 {
-	public Utils()
-	{
-	}
-
 	public static void DrawTextOutline(Rect r, string text, Color color)
 	{
 		DrawTextOutline(r, text, color, GUI.skin.label);
