@@ -541,7 +541,7 @@ public class GameController : MonoBehaviour {
         OptionsBackground.enabled = false;
     }
     
-	public Vector2 GetPuckDropPos(object left)
+	public Vector2 GetPuckDropPos(bool left)
 	{
 		// Get Collider
 		CircleCollider2D collider = (CircleCollider2D)puckDrop.GetComponent(typeof(CircleCollider2D));
@@ -552,7 +552,7 @@ public class GameController : MonoBehaviour {
 		// The angle is 20 to 159 degrees, signed by side, and is measured from straight up (ut
 		// adds 90 degrees), so the drop point sits on the puckDrop circle's edge on one half.
 		// Random.Range with ints excludes 160.
-		float theta = Mathf.Deg2Rad * (Random.Range(20, 160) * (System.Convert.ToBoolean(left) ? 1 : -1));
+		float theta = Mathf.Deg2Rad * (Random.Range(20, 160) * (left ? 1 : -1));
 		float ut    = Mathf.PI / 2 + theta;
 		float s     = Mathf.Cos(ut);
 		float t     = Mathf.Sin(ut);
@@ -561,7 +561,7 @@ public class GameController : MonoBehaviour {
 	}
     
     // Drop
-    public IEnumerator DropPuck(object left)
+    public IEnumerator DropPuck(bool left)
     {
     	State = States.DROPPING;
         
